@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BouncePad : MonoBehaviour
+{
+    public void changeActive()
+    {
+        gameObject.SetActive(!gameObject.activeSelf);
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MovePlayer1 : MonoBehaviour
+{
+    public Animator myAnimator;
+
+    /// <summary>
+    /// The animator has one state per colour, named after it.
+    /// </summary>
+    public void switchColor(string color)
+    {
+        myAnimator.Play(color);
+    }
+}
