@@ -136,9 +136,9 @@ public class GameManager : MonoBehaviour
 
     public void win(string color1, string color2, GameObject script)
     {
-        // gotoNextCheckpoint presumably advances currentCheckpoint; the index read next must then
-        // be within checkpoints.
-        if(camera.currentCheckpoint < camera.checkpoints.Length)
+        // gotoNextCheckpoint advances currentCheckpoint, so only a checkpoint before the last has
+        // a next one to go on to; at the last the game is won.
+        if(camera.currentCheckpoint < camera.checkpoints.Length - 1)
         {
             camera.gotoNextCheckpoint();
             // Each checkpoint needs direct children named "respawn1" and "respawn2".
