@@ -556,10 +556,6 @@ public class ColorSwitchManager : MonoBehaviour
             }
         }
     }
-    /// <summary>
-    /// Unlike the player 1 colours, this does not call playerOnMovingPlatform, so children of the
-    /// moving platforms stay attached.
-    /// </summary>
     public void hidePurple()
     {
         for (int i = 0; i < purpleObjects.Length; i++)
@@ -574,6 +570,7 @@ public class ColorSwitchManager : MonoBehaviour
             {
                 movingPurpleObjects[i].canMove = false;
             }
+            playerOnMovingPlatform("purple", 2);
         }
     }
 
@@ -608,6 +605,7 @@ public class ColorSwitchManager : MonoBehaviour
             {
                 movingGreenObjects[i].canMove = false;
             }
+            playerOnMovingPlatform("green", 2);
         }
     }
 
@@ -641,6 +639,7 @@ public class ColorSwitchManager : MonoBehaviour
             {
                 movingOrangeObjects[i].canMove = false;
             }
+            playerOnMovingPlatform("orange", 2);
         }
     }
 
