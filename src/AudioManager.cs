@@ -55,9 +55,9 @@ public class AudioManager : MonoBehaviour
             float soundDuration = genericJump.clip.length;
             Invoke("resetJumpSound", soundDuration);
         }
-        // Equality check: the counter must never pass maxSounds, which holds only while every play
-        // goes through these guards.
-        if (numSoundsPlaying == maxSounds)
+        // A death voice plays and counts even at the cap, so the counter can pass maxSounds: the
+        // capped sounds stay silent at or over it.
+        if (numSoundsPlaying >= maxSounds)
             return;
 
         int random = Random.Range(0, player1Jump.Length);
@@ -70,7 +70,7 @@ public class AudioManager : MonoBehaviour
     public void playQuestion1()
     {
         // Questions share one flag across both players, so only one question voice runs at a time.
-        if (numSoundsPlaying == maxSounds|| questioning)
+        if (numSoundsPlaying >= maxSounds|| questioning)
             return;
 
         questioning = true;
@@ -107,7 +107,7 @@ public class AudioManager : MonoBehaviour
             float soundDuration = genericJump.clip.length;
             Invoke("resetJumpSound", soundDuration);
         }
-        if (numSoundsPlaying == maxSounds)
+        if (numSoundsPlaying >= maxSounds)
             return;
 
         int random = Random.Range(0, player2Jump.Length);
@@ -119,7 +119,7 @@ public class AudioManager : MonoBehaviour
 
     public void playQuestion2()
     {
-        if (numSoundsPlaying == maxSounds || questioning)
+        if (numSoundsPlaying >= maxSounds || questioning)
             return;
 
         questioning = true;
@@ -134,7 +134,7 @@ public class AudioManager : MonoBehaviour
     public void playBumpSound()
     {
         // A bump is skipped while a question is playing so the two voices don't overlap.
-        if (numSoundsPlaying == maxSounds || hittingPlayer || questioning)
+        if (numSoundsPlaying >= maxSounds || hittingPlayer || questioning)
             return;
 
         hittingPlayer = true;
@@ -150,7 +150,7 @@ public class AudioManager : MonoBehaviour
 
     public void playColorChange()
     {
-        if (maxSounds == numSoundsPlaying)
+        if (maxSounds <= numSoundsPlaying)
             return;
 
         int random = Random.Range(0, colorChange.Length);
