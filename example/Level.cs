@@ -184,7 +184,7 @@ public class Level
         return Serialized<int>(gameManager, "player" + player + "Deaths");
     }
 
-    public IEnumerable<string> Playing()
+    IEnumerable<string> Playing()
     {
         return sounds.Where(s => s.isPlaying).Select(s => s.name);
     }
