@@ -669,7 +669,7 @@ public class ColorSwitchManager : MonoBehaviour
         Quaternion startRot = circle1.rotation;
         // Rotates relative to the current rotation, so if a new switch starts mid-turn, that one
         // begins from a partly turned angle.
-        Quaternion toRot = circle1.rotation * Quaternion.Euler(new Vector3(0, 0, 1) * rotationAngle1);
+        Quaternion toRot = circle1.rotation * Quaternion.Euler(Vector3.forward * rotationAngle1);
 
         while (elapsedTime < duration)
         {
@@ -689,7 +689,7 @@ public class ColorSwitchManager : MonoBehaviour
         float elapsedTime = 0.0f;
 
         Quaternion startRot = circle2.rotation;
-        Quaternion toRot = circle2.rotation * Quaternion.Euler(new Vector3(0, 0, 1) * rotationAngle2);
+        Quaternion toRot = circle2.rotation * Quaternion.Euler(Vector3.forward * rotationAngle2);
 
         while (elapsedTime < duration)
         {
