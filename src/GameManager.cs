@@ -128,9 +128,9 @@ public class GameManager : MonoBehaviour
     void deleteDeathPlaces()
     {
         if(deathPlace1 != null)
-            Destroy(deathPlace1.gameObject);
+            Destroy(deathPlace1);
         if (deathPlace2 != null)
-            Destroy(deathPlace2.gameObject);
+            Destroy(deathPlace2);
         alreadyDied = false;
     }
 
