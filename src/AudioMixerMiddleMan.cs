@@ -3,11 +3,11 @@ using UnityEngine.Audio;
 using UnityEngine.UI;
 
 //manager class for talking to the mixer slider
+/// <summary>
+/// Forwards UI slider events to the mixing manager.
+/// </summary>
 public class AudioMixerMiddleMan : MonoBehaviour
 {
-    /// <summary>
-    /// Forwards UI slider events to the mixing manager.
-    /// </summary>
     public AudioMixingManager audioMixingManager;
 
     public void SetMasterLevel(float masterSliderVal)
